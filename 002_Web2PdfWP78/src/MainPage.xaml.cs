@@ -167,7 +167,7 @@ namespace Web2Pdf.WP78
             var file = (FileDto) e.Item.Content;
 
             // The PDF address is built from the account id and the file id, both as Guid strings.
-            var download = new WebBrowserTask {Uri = new Uri(string.Format("http://pdfservice.example/files/{0}/{1}.pdf", App.Data.Id.ToString(), file.Id.ToString()))};
+            var download = new WebBrowserTask {Uri = new Uri(string.Format(ServiceData.UrlDownloadFile, App.Data.Id.ToString(), file.Id.ToString()))};
             download.Show();
         }
     }

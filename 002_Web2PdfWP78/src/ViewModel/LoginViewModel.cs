@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Input;
 using Web2Pdf.WP78.Infrastructure.Alert;
-using Web2Pdf.WP78.Infrastructure.DI;
 using Web2Pdf.WP78.Infrastructure.Navigator;
-using Web2Pdf.WP78.Infrastructure.Utils;
 using Web2Pdf.WP78.Resources;
 using Web2Pdf.Portable.DOTs;
 using Web2Pdf.Portable.RestFul;
@@ -76,7 +74,7 @@ namespace Web2Pdf.WP78.ViewModel
             Account.ActiveTo = App.TrialReminder.IsTrialMode() ? DateTime.Now.AddDays(15.0) : DateTime.Now.AddYears(1);
             Account.DeleteTime = 24;
 
-            var request = new RestRequest("http://pdf-api.example/api/web2pdf/Accounts/New", Method.POST);
+            var request = new RestRequest(ServiceData.UrlCreateAccount, Method.POST);
             request.AddParameter("account", Account);
             var resultId = await _restFulClient.Execute<Identity>(request);
             if (!resultId.Id.Equals(Guid.Empty))
@@ -95,7 +93,7 @@ namespace Web2Pdf.WP78.ViewModel
             Account.ActiveTo = App.TrialReminder.IsTrialMode() ? Account.ActiveFrom.AddDays(15.0) : Account.ActiveFrom.AddYears(1);
             Account.DeleteTime = 24;
 
-            var request = new RestRequest("http://pdf-api.example/api/web2pdf/Accounts/UpdateLicense", Method.POST);
+            var request = new RestRequest(ServiceData.UrlUpdateAccount, Method.POST);
             request.AddParameter("account", Account);
             var license = await _restFulClient.Execute<License>(request);
             if (!license.Id.Equals(Guid.Empty) && license.ActiveTo.HasValue)

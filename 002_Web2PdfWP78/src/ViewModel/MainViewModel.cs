@@ -70,7 +70,7 @@ namespace Web2Pdf.WP78.ViewModel
             {
                 _navigator.ActiveProgress(AppResources.Loading);
 
-                RestRequest request = new RestRequest("http://pdf-service.example/api/web2pdf/Accounts/Load", Portable.RestFul.Method.GET);
+                RestRequest request = new RestRequest(ServiceData.UrlLoadAccount, Portable.RestFul.Method.GET);
                 request.AddParameter("id", App.Data.Id.ToString(), ParameterType.GetOrPost);
 
                 App.Account = await _restFulClient.Execute<AccountDto>(request);
@@ -100,7 +100,7 @@ namespace Web2Pdf.WP78.ViewModel
                 ? App.Account.ActiveFrom.AddDays(15)
                 : App.Account.ActiveFrom.AddYears(1);
             
-            RestRequest request = new RestRequest("http://pdf-service.example/api/web2pdf/Accounts/UpdateLicense", Portable.RestFul.Method.PUT);
+            RestRequest request = new RestRequest(ServiceData.UrlUpdateAccount, Portable.RestFul.Method.PUT);
             request.AddParameter("account", App.Account, ContentType.Json);
 
             License license = await _restFulClient.Execute<License>(request);
@@ -133,7 +133,7 @@ namespace Web2Pdf.WP78.ViewModel
 
         async Task LoadFiles()
         {
-            RestRequest request = new RestRequest("http://pdf-service.example/api/web2pdf/Files/GetAll/{account}", Portable.RestFul.Method.GET);
+            RestRequest request = new RestRequest(ServiceData.UrlLoadFiles, Portable.RestFul.Method.GET);
             request
                 .AddParameter("account", App.Data.Id.ToString(), ParameterType.UrlSegment);
 
@@ -153,7 +153,7 @@ namespace Web2Pdf.WP78.ViewModel
             {
                 _navigator.ActiveProgress(AppResources.StatusDelete);
 
-                RestRequest request = new RestRequest("http://pdf-service.example/api/web2pdf/Files/Delete/{account}", Portable.RestFul.Method.DELETE);
+                RestRequest request = new RestRequest(ServiceData.UrlDeleteFile, Portable.RestFul.Method.DELETE);
                 request
                     .AddParameter("account", App.Data.Id.ToString(), ParameterType.UrlSegment)
                     .AddParameter("file", file.Id.ToString(), ContentType.Text, ParameterType.GetOrPost);

@@ -63,9 +63,9 @@ namespace Web2Pdf.WP78.ViewModel
             {
                 File.Uploaded = DateTime.Now;
 
-                var request = new RestRequest("http://files.example/api/web2pdf/Files/Save/{account}", Method.POST);
+                var request = new RestRequest(ServiceData.UrlSaveFile, Method.POST);
                 request.AddParameter("account", App.Data.Id.ToString(), ParameterType.UrlSegment);
-                request.AddParameter("file", File, ContentType.JSON);
+                request.AddParameter("file", File, ContentType.Json);
 
                 var result = await _restFulClient.Execute<Identity>(request);
 

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Web2Pdf.Portable.RestFul;
 using Web2Pdf.WP78.Infrastructure.Alert;
 using Web2Pdf.WP78.Infrastructure.Navigator;

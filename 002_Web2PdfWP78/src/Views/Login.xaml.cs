@@ -7,7 +7,7 @@ namespace Web2Pdf.WP.Views
     public partial class Login : PhoneApplicationPage
     {
         /// <summary>
-        /// The page defines no DataContext or content, so it has nothing to bind yet.
+        /// The page binds to LoginViewModel through the Locator resource.
         /// </summary>
         public Login()
         {
