@@ -46,6 +46,11 @@ namespace Web2Pdf.WP78
             if (e.NavigationMode != NavigationMode.Back && App.Data.Id == Guid.Empty)
                 NavigationService.Navigate(new Uri("/Views/Login.xaml", UriKind.Relative));
 
+            // Coming back with an account that was just created: the app bar, which OnAccountLoaded
+            // builds at start, is not there yet.
+            if (e.NavigationMode == NavigationMode.Back && App.Data.Id != Guid.Empty && ApplicationBar == null)
+                DefaultAppBar();
+
             // Coming back without an id means login was left without creating an account, so the
             // app is stopped by the exception below.
             if (e.NavigationMode == NavigationMode.Back)
