@@ -31,7 +31,7 @@ namespace Web2Pdf.Tests
                 var shown = phone.Run("type 1 Ann Smith", "type 2 ann@example.org", "tap 4", "tick 3", "tap 4");
 
                 Assert.Contains("message box: Web2Pdf: Please fill in every field.", shown);
-                Assert.Contains("> tap 4\n-- /MainPage.xaml\n[MainPage]\n", shown);
+                Assert.Contains("> tap 4\nprogress: Saving...\nprogress cleared\n-- /MainPage.xaml\n", shown);
                 Assert.Equal("Ann Smith", (string)phone.Data["Accounts"][phone.AccountId]["FullName"]);
                 Assert.Contains(phone.AccountId, System.IO.File.ReadAllText(phone.Stored("datamodel.dat")));
             }
@@ -60,7 +60,7 @@ namespace Web2Pdf.Tests
 
                 var shown = phone.Run("swipe");
 
-                Assert.StartsWith("-- /MainPage.xaml\n[MainPage]\npivot item: Download\n1. Converted\napp bar: add | select | refresh ... licence\n> swipe\n" +
+                Assert.StartsWith("-- /MainPage.xaml\nprogress: Loading...\nprogress cleared\n[MainPage]\npivot item: Download\n1. Converted\napp bar: add | select | refresh ... licence\n> swipe\n" +
                                   "[MainPage]\npivot item: Waiting\n1. Waiting\n", shown);
             }
         }
@@ -75,7 +75,7 @@ namespace Web2Pdf.Tests
                 var shown = phone.Run("bar licence", "type 1 Ann Brown", "tap 4");
 
                 Assert.Contains("1. text box: Ann Smith\n", shown);
-                Assert.EndsWith("-- /MainPage.xaml\n[MainPage]\npivot item: Download\n   (no items)\napp bar: add | select | refresh ... licence\n", shown);
+                Assert.EndsWith("-- /MainPage.xaml\nprogress: Loading...\nprogress cleared\n[MainPage]\npivot item: Download\n   (no items)\napp bar: add | select | refresh ... licence\n", shown);
                 var account = phone.Data["Accounts"][phone.AccountId];
                 Assert.Equal("Ann Brown", (string)account["FullName"]);
                 Assert.Equal(((DateTime)account["ActiveFrom"]).AddDays(15), (DateTime)account["ActiveTo"]);
@@ -92,8 +92,7 @@ namespace Web2Pdf.Tests
 
                 var shown = phone.Run();
 
-                Assert.Contains("message box: Web2Pdf: The PDF service could not be reached. Please try again later.", shown);
-                Assert.DoesNotContain("progress:", shown);
+                Assert.Contains("progress: Loading...\nmessage box: Web2Pdf: The PDF service could not be reached. Please try again later. [OK]\nprogress cleared\n", shown);
                 Assert.DoesNotContain("app bar:", shown);
             }
         }

@@ -49,7 +49,7 @@ namespace Web2Pdf.Tests
                 var shown = phone.Run(Phone.NewAccount.Concat(Add("example.org/a", "Page")).Concat(new[] { "swipe", "bar refresh", "swipe" }).ToArray());
 
                 Assert.Contains("> swipe\n[MainPage]\npivot item: Waiting\n1. Page\n", shown);
-                Assert.Contains("> bar refresh\n[MainPage]\npivot item: Waiting\n   (no items)\n", shown);
+                Assert.Contains("> bar refresh\nprogress: Loading...\nprogress cleared\n[MainPage]\npivot item: Waiting\n   (no items)\n", shown);
                 Assert.EndsWith("[MainPage]\npivot item: Download\n1. Page\napp bar: add | select | refresh ... licence\n", shown);
             }
         }

@@ -71,7 +71,7 @@ namespace Microsoft.Phone.Controls
             _source = source;
             Content = page;
             page.NavigationService = new NavigationService(this);
-            var e = new NavigationEventArgs(source, page, mode);
+            var e = new NavigationEventArgs(source, mode);
             if (Navigated != null) Navigated(this, e);
             page.NavigatedTo(e);
             Deployment.Current.Dispatcher.BeginInvoke(page.RaiseLoaded);
@@ -142,9 +142,22 @@ namespace Microsoft.Phone.Shell
         public string Text { get; set; }
     }
 
+    /// <summary>
+    /// The device shows the progress indicator as it is set and cleared.
+    /// </summary>
     public static class SystemTray
     {
-        public static ProgressIndicator ProgressIndicator { get; set; }
+        private static ProgressIndicator _progressIndicator;
+
+        public static ProgressIndicator ProgressIndicator
+        {
+            get { return _progressIndicator; }
+            set
+            {
+                _progressIndicator = value;
+                Screen.Out.WriteLine(value == null ? "progress cleared" : "progress: " + value.Text);
+            }
+        }
     }
 
     public enum IdleDetectionMode

@@ -13,10 +13,6 @@ using System.Windows.Threading;
 
 namespace System.Windows
 {
-    public class DependencyObject
-    {
-    }
-
     public class DependencyProperty
     {
         internal readonly string Name;
@@ -27,7 +23,7 @@ namespace System.Windows
         }
     }
 
-    public class UIElement : DependencyObject
+    public class UIElement
     {
     }
 
@@ -149,7 +145,6 @@ namespace System.Windows
 
     public enum MessageBoxResult
     {
-        None,
         OK,
         Cancel
     }
@@ -226,6 +221,8 @@ namespace System.Windows.Threading
                 {
                     Interlocked.Decrement(ref _pending);
                 }
+                // An app that has ended runs nothing more.
+                if (_queue.IsAddingCompleted) return;
             }
         }
 
@@ -280,30 +277,24 @@ namespace System.Windows.Navigation
     public enum NavigationMode
     {
         New,
-        Back,
-        Forward,
-        Refresh
+        Back
     }
 
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(Uri uri, object content, NavigationMode mode)
+        internal NavigationEventArgs(Uri uri, NavigationMode mode)
         {
             Uri = uri;
-            Content = content;
             NavigationMode = mode;
         }
 
         public Uri Uri { get; private set; }
-        public object Content { get; private set; }
         public NavigationMode NavigationMode { get; private set; }
     }
 
     public class NavigationFailedEventArgs : EventArgs
     {
         public Uri Uri { get; internal set; }
-        public Exception Exception { get; internal set; }
-        public bool Handled { get; set; }
     }
 
     public class NavigationService
