@@ -1,7 +1,6 @@
 // The device of the phone stand-in, and the start command's host: it starts the app as the phone does,
 // shows the current page as text and takes what a person does on the phone, one command a line (README).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -99,29 +98,13 @@ namespace Web2Pdf.Device
         }
 
         /// <summary>
-        /// What is on the screen, as a person sees it: the current pivot item only.
-        /// </summary>
-        private static IEnumerable<object> Visible(object element)
-        {
-            yield return element;
-            var pivot = element as Pivot;
-            var content = element as ContentControl;
-            IEnumerable children = pivot != null ? pivot.Items.Skip(pivot.SelectedIndex).Take(1)
-                : element is Panel ? ((Panel)element).Children
-                : content != null && content.Content is UIElement ? new[] { content.Content }
-                : new object[0];
-            foreach (var child in children)
-                foreach (var e in Visible(child)) yield return e;
-        }
-
-        /// <summary>
         /// What a person can type into, tick or tap, numbered in the order shown: an element, or a list and one
         /// of its items.
         /// </summary>
         private static List<Tuple<object, object>> Targets(PhoneApplicationPage page)
         {
             var targets = new List<Tuple<object, object>>();
-            foreach (var e in Visible(page))
+            foreach (var e in Xaml.Tree(page, true))
             {
                 if (e is TextBox || e is CheckBox || e is Button) targets.Add(Tuple.Create(e, (object)null));
                 var list = e as RadDataBoundListBox;
@@ -137,7 +120,7 @@ namespace Web2Pdf.Device
             if (page == null) return;
             var targets = Targets(page);
             output.WriteLine("[" + page.GetType().Name + "]");
-            foreach (var e in Visible(page))
+            foreach (var e in Xaml.Tree(page, true))
             {
                 var n = targets.FindIndex(t => t.Item1 == e) + 1;
                 if (e is TextBlock) output.WriteLine("   " + ((TextBlock)e).Text);
@@ -168,8 +151,9 @@ namespace Web2Pdf.Device
         {
             var words = command.Split(new[] { ' ' }, 3);
             var page = (PhoneApplicationPage)app.RootFrame.Content;
+            var targets = Targets(page);
             int n;
-            var target = words.Length > 1 && int.TryParse(words[1], out n) && n > 0 && n <= Targets(page).Count ? Targets(page)[n - 1] : null;
+            var target = words.Length > 1 && int.TryParse(words[1], out n) && n > 0 && n <= targets.Count ? targets[n - 1] : null;
             var list = target == null ? null : target.Item1 as RadDataBoundListBox;
             switch (words[0])
             {
@@ -207,7 +191,7 @@ namespace Web2Pdf.Device
                     item.RaiseClick();
                     return;
                 case "swipe":
-                    var pivot = Visible(page).OfType<Pivot>().FirstOrDefault();
+                    var pivot = Xaml.Tree(page, true).OfType<Pivot>().FirstOrDefault();
                     if (pivot == null) break;
                     pivot.SelectedIndex = (pivot.SelectedIndex + 1) % pivot.Items.Count;
                     return;

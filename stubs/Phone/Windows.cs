@@ -70,13 +70,13 @@ namespace System.Windows
         }
 
         /// <summary>
-        /// A two-way binding takes a change of its target at once, but for a text box's text, which waits
-        /// for the box to lose focus.
+        /// A two-way binding takes a change of its target at once; a text box's text, which does not call
+        /// this, waits for the box to lose focus.
         /// </summary>
         protected void Changed(string property)
         {
             BindingExpression expression;
-            if (Bindings.TryGetValue(property, out expression) && !(this is Controls.TextBox)) expression.UpdateSource();
+            if (Bindings.TryGetValue(property, out expression)) expression.UpdateSource();
         }
     }
 
@@ -162,7 +162,7 @@ namespace System.Windows
     }
 
     /// <summary>
-    /// Where the device shows what the phone shows at once: message boxes and the browser.
+    /// Where the device shows what the phone shows at once: message boxes, progress and the browser.
     /// </summary>
     internal static class Screen
     {
@@ -265,8 +265,8 @@ namespace System.Windows.Input
         internal static void Focus(object element)
         {
             var box = _focused as Controls.TextBox;
-            if (box != null && box != element && box.GetBindingExpression(Controls.TextBox.TextProperty) != null)
-                box.GetBindingExpression(Controls.TextBox.TextProperty).UpdateSource();
+            var expression = box == null || box == element ? null : box.GetBindingExpression(Controls.TextBox.TextProperty);
+            if (expression != null) expression.UpdateSource();
             _focused = element;
         }
     }

@@ -40,17 +40,19 @@ namespace System.Windows
         }
 
         /// <summary>
-        /// The element and what it holds, in document order.
+        /// The element and what it holds, in document order; shown only, just a pivot's selected item.
         /// </summary>
-        internal static IEnumerable<object> Tree(object element)
+        internal static IEnumerable<object> Tree(object element, bool shownOnly = false)
         {
             yield return element;
-            IEnumerable children = element is Panel ? ((Panel)element).Children
+            var pivot = shownOnly ? element as Microsoft.Phone.Controls.Pivot : null;
+            IEnumerable children = pivot != null ? pivot.Items.Skip(pivot.SelectedIndex).Take(1)
+                : element is Panel ? ((Panel)element).Children
                 : element is ItemsControl ? ((ItemsControl)element).Items
                 : element is ContentControl && ((ContentControl)element).Content is UIElement ? new[] { ((ContentControl)element).Content }
                 : new object[0];
             foreach (var child in children)
-                foreach (var e in Tree(child)) yield return e;
+                foreach (var e in Tree(child, shownOnly)) yield return e;
         }
 
         internal static object Convert(object value, Type type)

@@ -100,11 +100,12 @@ namespace Telerik.Windows.Controls
         /// </summary>
         public void Notify()
         {
-            ApplicationUsageHelper.Load();
+            // Reads the usage record too.
+            var expired = IsTrialExpired;
             var now = DateTime.Now;
             if (!IsTrialMode() || now - ApplicationUsageHelper.FirstLaunch < FreePeriod) return;
             var box = TrialExpiredMessageBoxInfo;
-            if (!IsTrialExpired)
+            if (!expired)
             {
                 if (ApplicationUsageHelper.LastReminder.HasValue && now - ApplicationUsageHelper.LastReminder.Value < OccurrencePeriod ||
                     ApplicationUsageHelper.Usages - ApplicationUsageHelper.UsagesAtLastReminder < OccurrenceUsageCount) return;
