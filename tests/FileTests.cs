@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -16,9 +15,7 @@ namespace Web2Pdf.Tests
         {
             using (var phone = new Phone())
             {
-                var forbidden = Path.GetInvalidPathChars()[0];
-
-                var shown = phone.Run(Phone.NewAccount.Concat(Add("example.org/a", "My" + forbidden + "Page")).Concat(new[] { "swipe" }).ToArray());
+                var shown = phone.Run(Phone.NewAccount.Concat(Add("example.org/a", "My/Page")).Concat(new[] { "swipe" }).ToArray());
 
                 Assert.EndsWith("[MainPage]\npivot item: Waiting\n1. MyPage\napp bar: add | select | refresh ... licence\n", shown);
                 var file = phone.Data["Files"][phone.AccountId].Single();

@@ -52,7 +52,7 @@ namespace Web2Pdf.WP78.ViewModel
                 return;
             }
 
-            string invalidChars = new string(Path.GetInvalidPathChars());
+            string invalidChars = new string(Path.GetInvalidFileNameChars());
             var regexInvalidPathChars = new Regex(string.Format("[{0}]", Regex.Escape(invalidChars)));
             File.Title = regexInvalidPathChars.Replace(File.Title, "").Trim();
 
