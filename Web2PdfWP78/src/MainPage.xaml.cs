@@ -90,7 +90,7 @@ namespace Web2Pdf.WP78
                         DownloadListBox.IsCheckModeActive = true;
                         break;
                     case 1:
-                        WaitinhgListBox.IsCheckModeActive = true;
+                        WaitingListBox.IsCheckModeActive = true;
                         break;
                 }
             };
@@ -131,9 +131,9 @@ namespace Web2Pdf.WP78
                         DownloadListBox.IsCheckModeActive = false;
                         break;
                     case 1:
-                        if (WaitinhgListBox.CheckedItems.Count == 0) return;
-                        files = WaitinhgListBox.CheckedItems.Select(f => (FileDto) f).ToArray();
-                        WaitinhgListBox.IsCheckModeActive = false;
+                        if (WaitingListBox.CheckedItems.Count == 0) return;
+                        files = WaitingListBox.CheckedItems.Select(f => (FileDto) f).ToArray();
+                        WaitingListBox.IsCheckModeActive = false;
                         break;
                 }
                 // Deleting from the last item back keeps earlier positions stable if the model
@@ -151,10 +151,10 @@ namespace Web2Pdf.WP78
         {
             // Leaving a pivot page ends any check mode so the delete bar never applies to a list
             // that is no longer visible.
-            if (DownloadListBox.IsCheckModeActive || WaitinhgListBox.IsCheckModeActive)
+            if (DownloadListBox.IsCheckModeActive || WaitingListBox.IsCheckModeActive)
             {
                 DownloadListBox.IsCheckModeActive = false;
-                WaitinhgListBox.IsCheckModeActive = false;
+                WaitingListBox.IsCheckModeActive = false;
                 DefaultAppBar();
             }
         }

@@ -53,8 +53,8 @@ namespace Web2Pdf.WP78.ViewModel
             }
 
             string invalidChars = new string(Path.GetInvalidFileNameChars());
-            var regexInvalidPathChars = new Regex(string.Format("[{0}]", Regex.Escape(invalidChars)));
-            File.Title = regexInvalidPathChars.Replace(File.Title, "").Trim();
+            var regexInvalidFileNameChars = new Regex(string.Format("[{0}]", Regex.Escape(invalidChars)));
+            File.Title = regexInvalidFileNameChars.Replace(File.Title, "").Trim();
 
             InProgress = true;
             _navigator.ActiveProgress(AppResources.Saving);

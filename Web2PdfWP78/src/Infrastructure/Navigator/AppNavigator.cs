@@ -29,7 +29,7 @@ namespace Web2Pdf.WP78.Infrastructure.Navigator
         /// <summary>
         /// Despite the parameter name, onBack receives every Navigated event, not only Back ones.
         /// </summary>
-        public void GotoAddAcccount(Action<NavigationEventArgs> onBack)
+        public void GotoAddAccount(Action<NavigationEventArgs> onBack)
         {
             NavController.Current.NavigateTo(NavController.Pages.AddAccount, onBack);
         }

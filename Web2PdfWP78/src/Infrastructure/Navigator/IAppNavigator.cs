@@ -8,7 +8,7 @@ namespace Web2Pdf.WP78.Infrastructure.Navigator
     public interface IAppNavigator
     {
         IDictionary<string, object> Parameters { get; set; }
-        void GotoAddAcccount(Action<NavigationEventArgs> onBack);
+        void GotoAddAccount(Action<NavigationEventArgs> onBack);
         void GotoBack();
         /// <summary>
         /// Paired with InactiveProgress; callers end it in a finally block so the indicator is

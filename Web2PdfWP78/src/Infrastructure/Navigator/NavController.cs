@@ -96,7 +96,7 @@ namespace Web2Pdf.WP78.Infrastructure.Navigator
             currentFrame.Navigated -= RootNavigated;
         }
 
-        private Action _backNethod;
+        private Action _backMethod;
 
         public void NavigateTo(Pages navigationTarget, string urlParams,Action onBack)
         {
@@ -105,7 +105,7 @@ namespace Web2Pdf.WP78.Infrastructure.Navigator
             if (frame == null) return;
 
             // Only the latest onBack is kept.
-            _backNethod = onBack;
+            _backMethod = onBack;
 
             // Removing before adding keeps exactly one subscription however often this is called.
             frame.Navigated -= RootNavigateBack;
@@ -122,12 +122,12 @@ namespace Web2Pdf.WP78.Infrastructure.Navigator
 
         private void RootNavigateBack(object sender, NavigationEventArgs e)
         {
-            if (_backNethod == null) return;
+            if (_backMethod == null) return;
             // The callback runs once, on the first Back navigation, and is then cleared. The
             // handler itself stays attached.
             if (e.NavigationMode != NavigationMode.Back) return;
-            _backNethod();
-            _backNethod = null;
+            _backMethod();
+            _backMethod = null;
 
         }
 
