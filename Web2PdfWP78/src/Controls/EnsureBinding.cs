@@ -15,8 +15,7 @@ namespace Web2Pdf.WP78.Controls
         /// </summary>
         public static void EnsureBindingIsApplied()
         {
-            var t = FocusManager.GetFocusedElement();
-            var tb = t as TextBox;
+            var tb = FocusManager.GetFocusedElement() as TextBox;
 
             // Only a focused TextBox is handled; any other focused element, or no focus, leaves
             // everything unchanged.
